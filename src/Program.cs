@@ -18,16 +18,21 @@ namespace UNotepad_Updater {
         }
 
         //UNotepadProcessを終了させる関数
-        private static void KillUNotepadProcess() {
+        // Tells whether it closed any.
+        private static bool KillUNotepadProcess() {
+            bool killed = false;
             Process[] processes = Process.GetProcessesByName("UNotepad");
             foreach (Process p in processes) {
                 try {
                     Thread.Sleep(1000);
                     p.Kill();
+                    killed = true;
                 }
                 catch {
                 }
+                p.Dispose();
             }
+            return killed;
         }
 
         private static void Install() {
@@ -35,8 +40,11 @@ namespace UNotepad_Updater {
             Console.WriteLine("Waiting for closing all UNotepad processes...");
             // Loops until no process named UNotepad remains, since one pass may miss copies
             // started meanwhile or fail to kill some.
+            // Stops when a pass closes none, as when killing is denied.
             while (Process.GetProcessesByName("UNotepad").Length != 0) {
-                KillUNotepadProcess();
+                if (!KillUNotepadProcess()) {
+                    break;
+                }
             }
             Console.WriteLine("Starting updating UNotepad...");
             if (File.Exists(InstallPath)) {

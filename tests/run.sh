@@ -19,5 +19,11 @@ check "new UNotepad started in its folder" 'grep -qx "UNotepad started in $a" "$
 b=$(mktemp -d); update "$b"
 check "UNotepad.exe written" 'cmp -s "$b/UNotepad.exe" "$new"'
 
+# a UNotepad that the updater may see but not kill (run as another user)
+c=$(mktemp -d); chmod 777 "$c"; cp "$(command -v sleep)" "$c/UNotepad"; "$c/UNotepad" 60 & p3=$!
+(cd "$c" && MONO_IOMAP=all timeout 30 setpriv --reuid nobody --regid nogroup --clear-groups --inh-caps +sys_ptrace --ambient-caps +sys_ptrace mono "$exe") > /dev/null
+check "installs when killing is denied" 'cmp -s "$c/UNotepad.exe" "$new"'
+kill $p3
+
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]
